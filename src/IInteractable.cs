@@ -1,0 +1,6 @@
+/// <summary>
+/// Objects the player can use, receiving the player who used them.
+/// </summary>
+public interface IInteractable {
+    void OnInteract(PlayerController player);
+}

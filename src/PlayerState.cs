@@ -1,0 +1,7 @@
+/// <summary>
+/// Whether the player currently accepts input.
+/// </summary>
+public enum PlayerState {
+    UnableToDoShit,
+    Default,
+}

@@ -1,0 +1,9 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public struct ProgressBarProperties {
+    [Header("Values")]
+    public int minimum;
+    public int maximum;
+}

@@ -1,0 +1,49 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public static class Utils 
+{
+    public static Vector2 GetMouseToScreenWorld()
+    {
+        Vector3 v3 = Input.mousePosition;
+        // Camera.main needs a camera tagged MainCamera; z comes from the screen point and is
+        // dropped by the Vector2 return.
+        return Camera.main.ScreenToWorldPoint(v3);
+    }
+
+    public static IEnumerator LerpPosition(Transform current, Vector3 targetPosition, float duration, Action onReach = null)
+    {
+        float time = 0;
+        Vector3 startPosition = current.position;
+
+        // The last frame stops short of the target, so the exact target is set after the loop.
+        while (time < duration)
+        {
+            current.position = Vector3.Lerp(startPosition, targetPosition, time / duration);
+            time += Time.deltaTime;
+            yield return null;
+        }
+
+        // The callback runs before the final snap, so a callback that starts a new move begins
+        // from slightly short of the target.
+        onReach?.Invoke();
+        current.position = targetPosition;
+    }
+
+    public static IEnumerator LerpPositionLocally(Transform current, Vector3 targetPosition, float duration, Action onReach = null)
+    {
+        float time = 0;
+        Vector3 startPosition = current.localPosition;
+
+        while (time < duration)
+        {
+            current.localPosition = Vector3.Lerp(startPosition, targetPosition, time / duration);
+            time += Time.deltaTime;
+            yield return null;
+        }
+        onReach?.Invoke();
+        current.localPosition = targetPosition;
+    }
+}
