@@ -6,25 +6,6 @@ using UnityEngine.Profiling;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
-public enum PlayerState
-{
-    Default,
-    UnableToDoShit
-}
-
-public interface IDamagableEntity
-{
-    void TakeDamage(float amount);
-    void PushBack(Vector2 direction);
-}
-
-public enum Sanity
-{
-    Normal,
-    KindaInsane,
-    FullApe
-}
-
 [System.Serializable]
 public struct EntityHealthProperties
 {
@@ -300,7 +281,7 @@ public class PlayerController : MonoBehaviour, IDamagableEntity
             if (Input.GetMouseButtonDown(0) && canAttack)
             {
 
-                var mp = Utils.GetMouseToScreenWorld();
+                Vector3 mp = Utils.GetMouseToScreenWorld();
                 mp.z = 0;
 
                 // The right hand is preferred; the left is sent only while the right is still out.

@@ -1,11 +1,5 @@
 using UnityEngine;
 
-public enum HandState
-{
-    Resting,
-    Attacking
-}
-
 public class PlayerHand : MonoBehaviour
 {
     private HandState handState = HandState.Resting;

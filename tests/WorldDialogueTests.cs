@@ -1,0 +1,38 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public class WorldDialogueTests {
+    [Fact]
+    public void J13_PassageFadesTheDialogueWithItsIdInAndOut() {
+        WorldDialogueController dialogue = null;
+        Host.AddScene("J13", () => {
+            var g = new GameObject("Dialogue");
+            dialogue = g.AddComponent<WorldDialogueController>();
+            dialogue.textMesh = g.AddComponent<TextMesh>();
+            dialogue.textMesh.text = "hello";
+            dialogue.textMesh.color = new Color(1, 1, 1, 0);
+            dialogue.ID = 3;
+            dialogue.delay = 0.5f;
+            dialogue.duration = 1;
+        });
+        var log = new List<string>();
+        Host.Log += log.Add;
+        Host.Play("J13");
+
+        WorlDialogueEventSystem.CallOnPlayerPassage(4);
+        Host.Run(2);
+        Assert.Equal(0, dialogue.textMesh.color.a);
+        WorlDialogueEventSystem.CallOnPlayerPassage(3);
+        Host.Run(0.4f);
+        Assert.Equal(0, dialogue.textMesh.color.a);
+        Host.Run(0.5f);
+        Assert.True(dialogue.textMesh.color.a >= 1);
+        Host.Run(1.1f);
+        Host.Log -= log.Add;
+        Assert.False(dialogue.gameObject.activeSelf);
+        Assert.Equal(new[] { "scene J13 loaded", "text World Dialogue ID: 3: hello", "faded World Dialogue ID: 3", "hidden World Dialogue ID: 3" }, log);
+    }
+}
