@@ -66,13 +66,14 @@ public class WorldDialogueController : MonoBehaviour {
     float timer;
     float delayTimer;
     /// <summary>
-    /// Shows the text at once, bypassing the Waiting check in TriggerDialogue.
+    /// Shows the text after its delay, bypassing the Waiting check in TriggerDialogue.
     /// </summary>
     public void SetText(string text, float duration, int delay) {
         gameObject.SetActive(true);
         textMesh.text = text;
         this.duration = duration;
         this.delay = delay;
+        delayTimer = 0;
         state = DialogueState.Appearing;
     }
     public void ForceDelete(int id) {
@@ -130,7 +131,7 @@ public class WorldDialogueController : MonoBehaviour {
                         return;
                     }
                     gameObject.SetActive(false);
-                    // delayTimer and timer are not reset, so a repeated display skips the delay.
+                    // delayTimer and timer are not reset here; SetText starts the delay anew.
                     state = DialogueState.Waiting;
                 }
                 break;
