@@ -31,8 +31,8 @@ public class Spawner : MonoBehaviour
             far.speed = timeToSpawn;
 
             // Each pair lives for 20 seconds, and one new pair spawns every 20 seconds.
-            Destroy(close2, 20);
-            Destroy(far, 20);
+            Destroy(close2.gameObject, 20);
+            Destroy(far.gameObject, 20);
 
             yield return new WaitForSeconds(20);
         }   

@@ -5,10 +5,10 @@ public class TutorialSpider : Spider {
     public Blockade blockade;
     CameraController c;
     /// <summary>
-    /// Hides the base Awake, so player, riggy and trueSpeed are never set here; player stays null
-    /// unless assigned elsewhere.
+    /// Hides the base Awake, so riggy and trueSpeed are not set here; player is found as the base does.
     /// </summary>
     private void Awake() {
+        player = FindObjectOfType<PlayerController>();
         c = FindObjectOfType<CameraController>();
         int mask = LayerMask.NameToLayer("enemy");
 

@@ -1,10 +1,9 @@
-using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-public class WorldDialogueTests {
+public class WorldDialogueTests : PlayTest {
     [Fact]
     public void J13_PassageFadesTheDialogueWithItsIdInAndOut() {
         WorldDialogueController dialogue = null;
@@ -18,8 +17,6 @@ public class WorldDialogueTests {
             dialogue.delay = 0.5f;
             dialogue.duration = 1;
         });
-        var log = new List<string>();
-        Host.Log += log.Add;
         Host.Play("J13");
 
         WorlDialogueEventSystem.CallOnPlayerPassage(4);
@@ -31,7 +28,6 @@ public class WorldDialogueTests {
         Host.Run(0.5f);
         Assert.True(dialogue.textMesh.color.a >= 1);
         Host.Run(1.1f);
-        Host.Log -= log.Add;
         Assert.False(dialogue.gameObject.activeSelf);
         Assert.Equal(new[] { "scene J13 loaded", "text World Dialogue ID: 3: hello", "faded World Dialogue ID: 3", "hidden World Dialogue ID: 3" }, log);
     }

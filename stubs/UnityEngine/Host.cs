@@ -155,6 +155,7 @@ namespace UnityEngine {
             }
             copy.name = source.name + "(Clone)";
             copy.transform.position = position;
+            if (copy.activeSelf) Say("shown " + copy.name);
             Awaken(copy);
             return (T)map[original];
         }
