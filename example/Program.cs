@@ -65,5 +65,8 @@ public static class Commands {
 
     static GameObject Find(string name) => Host.Find(name) ?? throw new ArgumentException("no object " + name);
 
-    static GameObject Shown(string name) => Find(name).activeInHierarchy ? Find(name) : throw new ArgumentException(name + " is not shown");
+    static GameObject Shown(string name) {
+        var g = Find(name);
+        return g.activeInHierarchy ? g : throw new ArgumentException(name + " is not shown");
+    }
 }

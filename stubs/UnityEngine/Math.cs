@@ -20,7 +20,6 @@ namespace UnityEngine {
             var distance = toTarget.magnitude;
             return distance <= maxDistanceDelta || distance == 0 ? target : current + toTarget / distance * maxDistanceDelta;
         }
-        public override string ToString() => $"({x:0.00}, {y:0.00})";
     }
 
     public struct Vector3 {
@@ -49,9 +48,9 @@ namespace UnityEngine {
         public override string ToString() => $"({x:0.00}, {y:0.00}, {z:0.00})";
     }
 
+    /// <summary>Nothing turns by it: the scripts only pass identity.</summary>
     public struct Quaternion {
-        public float x, y, z, w;
-        public static Quaternion identity => new Quaternion { w = 1 };
+        public static Quaternion identity => default;
     }
 
     public struct Color {

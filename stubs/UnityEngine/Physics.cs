@@ -53,13 +53,13 @@ namespace UnityEngine {
                 !c.isTrigger && c.gameObject != gameObject && !Physics2D.Ignored(c.gameObject.layer, gameObject.layer) && !own.Overlaps(c)).ToList();
             var start = transform.position;
             transform.position = start + new Vector3(velocity.x * dt, 0);
-            if (blockers.Any(own.Overlaps)) {
+            if (blockers.Any(c => own.Overlaps(c))) {
                 transform.position = start;
                 velocity.x = 0;
             }
             start = transform.position;
             transform.position = start + new Vector3(0, velocity.y * dt);
-            if (blockers.Any(own.Overlaps)) {
+            if (blockers.Any(c => own.Overlaps(c))) {
                 transform.position = start;
                 velocity.y = 0;
             }
@@ -68,7 +68,6 @@ namespace UnityEngine {
 
     public struct RaycastHit2D {
         public Collider2D collider;
-        public Vector2 point;
     }
 
     public static class Physics2D {
@@ -92,7 +91,7 @@ namespace UnityEngine {
         /// <summary>Only the ray of zero length that the scripts cast: it finds the collider under the point.</summary>
         public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction) {
             if (direction.magnitude > 0) throw new NotSupportedException("the stand-in casts rays of zero length only");
-            return new RaycastHit2D { collider = Colliders().FirstOrDefault(c => c.DistanceTo(origin) == 0), point = origin };
+            return new RaycastHit2D { collider = Colliders().FirstOrDefault(c => c.DistanceTo(origin) == 0) };
         }
 
         /// <summary>Moves the bodies, then tells both sides of each trigger contact that starts or ends.</summary>
@@ -148,9 +147,7 @@ namespace UnityEngine {
         }
     }
 
-    public struct RaycastHit {
-        public Vector3 point;
-    }
+    public struct RaycastHit { }
 
     public static class Physics {
         /// <summary>The project has no 3D colliders, so a 3D ray finds nothing.</summary>
