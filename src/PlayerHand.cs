@@ -81,6 +81,7 @@ public class PlayerHand : MonoBehaviour
     
     public void ReturnToPosition()
     {
+        sendToLocation = null;
         StartCoroutine(Utils.LerpPositionLocally(transform, startPos, 0.2f, () =>
         {
             isReady = true;

@@ -74,6 +74,7 @@ public class Spider : MonoBehaviour, IDamagableEntity {
         // On death the thought text is set after OnDeath, so it appears only until the object is
         // destroyed at the end of the frame.
         if (healthProperties.currentHealth <= 0) {
+            framesMiss += 0.2f;
             OnDeath();
             thought.text = "why..";
             return;

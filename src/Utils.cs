@@ -26,10 +26,10 @@ public static class Utils
             yield return null;
         }
 
-        // The callback runs before the final snap, so a callback that starts a new move begins
-        // from slightly short of the target.
-        onReach?.Invoke();
+        // The final snap runs before the callback, so a callback that starts a new move begins
+        // from the target.
         current.position = targetPosition;
+        onReach?.Invoke();
     }
 
     public static IEnumerator LerpPositionLocally(Transform current, Vector3 targetPosition, float duration, Action onReach = null)
@@ -43,7 +43,7 @@ public static class Utils
             time += Time.deltaTime;
             yield return null;
         }
-        onReach?.Invoke();
         current.localPosition = targetPosition;
+        onReach?.Invoke();
     }
 }

@@ -74,6 +74,8 @@ public class WorldDialogueController : MonoBehaviour {
         this.duration = duration;
         this.delay = delay;
         delayTimer = 0;
+        timer = 0;
+        SetAlpha(0);
         state = DialogueState.Appearing;
     }
     public void ForceDelete(int id) {
@@ -98,7 +100,11 @@ public class WorldDialogueController : MonoBehaviour {
     public void TriggerDialogue(int id) {
         if (id != ID) return;
         // A trigger received while already fading is ignored rather than restarting.
-        if (state == DialogueState.Waiting) state = DialogueState.Appearing;
+        if (state == DialogueState.Waiting) {
+            gameObject.SetActive(true);
+            delayTimer = 0;
+            state = DialogueState.Appearing;
+        }
     }
     private void Update() {
         switch (state) {
@@ -131,7 +137,8 @@ public class WorldDialogueController : MonoBehaviour {
                         return;
                     }
                     gameObject.SetActive(false);
-                    // delayTimer and timer are not reset here; SetText starts the delay anew.
+                    // delayTimer and timer are not reset here; SetText and TriggerDialogue start the
+                    // delay anew.
                     state = DialogueState.Waiting;
                 }
                 break;

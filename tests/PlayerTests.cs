@@ -82,6 +82,10 @@ public class PlayerTests : PlayTest {
         Assert.True(Get<PlayerHand>("Right Hand").isReady && Get<PlayerHand>("Left Hand").isReady);
         Assert.Equal(X("Left Hand Anchor"), X("Left Hand"));
         Assert.NotEqual(0, Host.Find("Right Hand").transform.right.y);
+        Do("click 20 0", "wait 0.3");
+        Place("Spider 2", X("Right Hand"));
+        Do("wait 0.05");
+        Assert.Equal("3", Get<TextMesh>("Spider 2 Health").text);
     }
 
     [Fact]
