@@ -67,6 +67,7 @@ public class Spider : MonoBehaviour, IDamagableEntity {
         if (framesMiss > 0) return;
         startAggro = true;
         healthProperties.currentHealth -= amount;
+        framesMiss += 0.2f;
         if (canSpeak) {
             thought.text = hurtDialogue.GetRandomDialogue();
             StartCoroutine(DialogueTimer());
@@ -74,13 +75,11 @@ public class Spider : MonoBehaviour, IDamagableEntity {
         // On death the thought text is set after OnDeath, so it appears only until the object is
         // destroyed at the end of the frame.
         if (healthProperties.currentHealth <= 0) {
-            framesMiss += 0.2f;
             OnDeath();
             thought.text = "why..";
             return;
         }
         healthVisual.text = healthProperties.currentHealth.ToString();
-        framesMiss += 0.2f;
         StartCoroutine(HitEffect());
         StartCoroutine(Invun());
     }
