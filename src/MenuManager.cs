@@ -10,10 +10,10 @@ public class MenuManager : MonoBehaviour
 
     public void MoveToStartScene()
     {
-        StartCoroutine(DoSomething());
+        StartCoroutine(FadeToTutorial());
     }
 
-    IEnumerator DoSomething()
+    IEnumerator FadeToTutorial()
     {
         uiHelper.gameObject.SetActive(true);
         var t = 0f;

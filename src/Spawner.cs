@@ -18,17 +18,16 @@ public class Spawner : MonoBehaviour
     {
         while (true)
         {
-            // Random.Range with floats picks a value between speed and 2 × speed, which sets the
-            // spawned object's speed, not the delay between spawns.
-            var timeToSpawn = Random.Range(speed, speed * 2);
+            // Random.Range with floats picks the pair's speed between speed and 2 × speed.
+            var spawnSpeed = Random.Range(speed, speed * 2);
 
             // The spawn height is random within 8 units above or below the spawner.
             var yPos = Random.Range(transform.position.y - 8, transform.position.y + 8);
 
             var close2 = Instantiate(close, new Vector2(transform.position.x, yPos), Quaternion.identity);
-            close2.speed = timeToSpawn;
+            close2.speed = spawnSpeed;
             var far = Instantiate(faraway, new Vector2(transform.position.x, yPos), Quaternion.identity);
-            far.speed = timeToSpawn;
+            far.speed = spawnSpeed;
 
             // Each pair lives for 20 seconds, and one new pair spawns every 20 seconds.
             Destroy(close2.gameObject, 20);

@@ -18,10 +18,10 @@ public class ThingyMachiny : MonoBehaviour {
         startPos = transform.position;
         Destroy(gameObject, 60f);
     }
-    float kappa;
+    float distance;
     private void Update() {
-        kappa += Time.deltaTime * speed;
+        distance += Time.deltaTime * speed;
         // The direction field is not read here; movement is always along +x for positive speed.
-        transform.position = startPos + new Vector3(kappa, Mathf.Sin(Time.time), 0);
+        transform.position = startPos + new Vector3(distance, Mathf.Sin(Time.time), 0);
     }
 }
