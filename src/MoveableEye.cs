@@ -25,9 +25,8 @@ public class MoveableEye : MonoBehaviour
         if(target != null)
         {
             // Clamping to eyeRadius keeps the pupil inside the eye while it points at the target.
-            Vector3 checker = Vector3.ClampMagnitude(target.transform.position - transform.position, eyeRadius);
-            Vector3 checker2 = transform.position + checker;
-            pupil.transform.position = checker2;
+            Vector3 offset = Vector3.ClampMagnitude(target.transform.position - transform.position, eyeRadius);
+            pupil.transform.position = transform.position + offset;
         }
     }
 }

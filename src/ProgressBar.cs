@@ -72,10 +72,9 @@ public class ProgressBar : MonoBehaviour
     {
         CheckForLimits();
 
-        float u1 = fillAmount - properties.minimum;
-        float u2 = properties.maximum - properties.minimum;
-        float uResult = u1 / u2;
-        mask.fillAmount = uResult;
+        float filled = fillAmount - properties.minimum;
+        float range = properties.maximum - properties.minimum;
+        mask.fillAmount = filled / range;
     }
 
     private void CheckForLimits()

@@ -4,9 +4,8 @@ public static class Raycasts
 {
     public static RaycastHit2D RaycastToMousePosition2D()
     {
-        Vector3 v3 = Input.mousePosition;
         // A zero-length ray only hits colliders under the cursor point.
-        return Physics2D.Raycast(Camera.main.ScreenToWorldPoint(v3), Vector2.zero);
+        return Physics2D.Raycast(Camera.main.ScreenToWorldPoint(Input.mousePosition), Vector2.zero);
     }
 
     public static bool RaycastToMousePosition(out RaycastHit hit)

@@ -99,8 +99,7 @@ public class Spider : MonoBehaviour, IDamagableEntity {
         // aggroes the spider permanently.
         if (enemyChecker >= 2) {
             enemyChecker = 0;
-            var coso = Physics2D.OverlapCircleAll(transform.position, 20);
-            foreach (var item in coso) {
+            foreach (var item in Physics2D.OverlapCircleAll(transform.position, 20)) {
                 if (item.GetComponent<PlayerController>() != null) {
                     startAggro = true;
                 }

@@ -7,10 +7,9 @@ public static class Utils
 {
     public static Vector2 GetMouseToScreenWorld()
     {
-        Vector3 v3 = Input.mousePosition;
         // Camera.main needs a camera tagged MainCamera; z comes from the screen point and is
         // dropped by the Vector2 return.
-        return Camera.main.ScreenToWorldPoint(v3);
+        return Camera.main.ScreenToWorldPoint(Input.mousePosition);
     }
 
     public static IEnumerator LerpPosition(Transform current, Vector3 targetPosition, float duration, Action onReach = null)

@@ -94,8 +94,7 @@ public class WorldDialogueController : MonoBehaviour {
         var color = textMesh.color;
         // SetAlpha divides by 100 although timer runs to 255, so full opacity is reached at 100
         // and the fade-in ends at 100/255 of duration.
-        var kappa = new Color(color.r, color.g, color.b, amount / 100);
-        textMesh.color = kappa;
+        textMesh.color = new Color(color.r, color.g, color.b, amount / 100);
     }
     public void TriggerDialogue(int id) {
         if (id != ID) return;
