@@ -49,8 +49,8 @@ public class LurkerInitializer : MonoBehaviour
 
         Destroy(LurkerSceneUI.gameObject);
 
-        // The player stays locked 5 more seconds while the thought text plays after a 3-unit
-        // delay.
+        // The player stays locked 5 more seconds; the thought shows after a 6-second delay and
+        // fades over 3.
         playerController.RemoveControllFor(5);
         playerController.SetPlayerThoughts("Who are you?..", 3, 6);
         playerController.CanAttack(true);
