@@ -9,27 +9,27 @@ using Xunit;
 
 public class LevelTests : PlayTest {
     [Fact]
-    public void J2_TheExitButtonQuits() {
+    public void TheExitButtonQuits() {
         Host.Play("Menu");
         Do("button Exit");
         Assert.True(Host.Quit);
     }
 
     [Fact]
-    public void J3_HoveringAButtonPlaysTheSoundOnItsOwnObject() {
+    public void HoveringAButtonPlaysTheSoundOnItsOwnObject() {
         Host.Play("Menu");
         Do("hover Exit");
         Assert.Equal(new[] { "sound Exit" }, log.Where(l => l.StartsWith("sound")));
     }
 
     [Fact]
-    public void J4_TheGameManagerSetsA960By600Window() {
+    public void TheGameManagerSetsA960By600Window() {
         Host.Play("Menu");
         Assert.Equal((960, 600, false), (Screen.width, Screen.height, Screen.fullScreen));
     }
 
     [Fact]
-    public void J14_ASpiderChasesAPlayerInRangeAndAHitHurtsFlashesSpeaksAndKnocksBackAtMostOnce() {
+    public void ASpiderChasesAPlayerInRangeAndAHitHurtsFlashesSpeaksAndKnocksBackAtMostOnce() {
         Host.Play("Within_Scene");
         Do("wait 6.1");
         Place("Player", 24);
@@ -60,7 +60,7 @@ public class LevelTests : PlayTest {
     }
 
     [Fact]
-    public void J15_EveryTwentySecondsAPairOfPropsSpawnsDriftsBobsAndIsGone() {
+    public void EveryTwentySecondsAPairOfPropsSpawnsDriftsBobsAndIsGone() {
         Host.Play("Within_Scene");
         var close = Host.Find("Close Thingy(Clone)");
         var start = close.transform.position;
@@ -78,7 +78,7 @@ public class LevelTests : PlayTest {
     }
 
     [Fact]
-    public void J16_ThePupilPointsAtThePlayerWithinTheEyesRadius() {
+    public void ThePupilPointsAtThePlayerWithinTheEyesRadius() {
         Host.Play("Within_Scene");
         Do("wait 0.1");
         Vector3 eye = Host.Find("Eye").transform.position, player = Host.Find("Player").transform.position;
@@ -88,7 +88,7 @@ public class LevelTests : PlayTest {
     }
 
     [Fact]
-    public void J17_TheTailsPointsTrailBehindTheLurker() {
+    public void TheTailsPointsTrailBehindTheLurker() {
         Host.Play("Lurker_Scene");
         Do("wait 20");
         var points = Get<LineRendererController>("Tail").segmentPoses;
@@ -98,7 +98,7 @@ public class LevelTests : PlayTest {
     }
 
     [Fact]
-    public void J19_TheTutorialPlantBreaksItsBlockadeOpensTheCameraHealsAndFreezes() {
+    public void TheTutorialPlantBreaksItsBlockadeOpensTheCameraHealsAndFreezes() {
         Host.Play("Tutorial_Scene");
         Do("wait 6.1");
         Place("Player", -17.2f);
@@ -121,7 +121,7 @@ public class LevelTests : PlayTest {
     }
 
     [Fact]
-    public void J20_TheTutorialSpiderStaysPutAndItsDeathOpensTheWayWithADialogueAndAThought() {
+    public void TheTutorialSpiderStaysPutAndItsDeathOpensTheWayWithADialogueAndAThought() {
         Host.Play("Tutorial_Scene");
         Do("wait 6.1");
         Place("Player", 4);
@@ -149,7 +149,7 @@ public class LevelTests : PlayTest {
     }
 
     [Fact]
-    public void J23_TheArenaTriggerClosesTheArenaBringsTheLurkerAndShowsBothEndings() {
+    public void TheArenaTriggerClosesTheArenaBringsTheLurkerAndShowsBothEndings() {
         EnterTheArena();
         Assert.False(Get<Collider2D>("Lurker Trigger").enabled);
         Assert.Equal((10f, 32f), (Get<CameraController>("Main Camera").minX, Get<CameraController>("Main Camera").maxX));
@@ -166,7 +166,7 @@ public class LevelTests : PlayTest {
     }
 
     [Fact]
-    public void J24_GivingFreezesAndCorruptsThePlayerMovesTheLurkerAndEndsAfterDialogueSix() {
+    public void GivingFreezesAndCorruptsThePlayerMovesTheLurkerAndEndsAfterDialogueSix() {
         EnterTheArena();
         Do("wait 3.5", "hold A 0.9");
         Assert.Equal("Corrupted", Get<SpriteRenderer>("Player").sprite.name);
@@ -184,7 +184,7 @@ public class LevelTests : PlayTest {
     }
 
     [Fact]
-    public void J25_J26_RejectingFreezesAndCorruptsThePlayerEndsAfterFifteenSecondsAndLeadsToTheMenu() {
+    public void RejectingFreezesAndCorruptsThePlayerEndsAfterFifteenSecondsAndLeadsToTheMenu() {
         EnterTheArena();
         Do("wait 3.5", "hold D 1.2");
         Assert.Equal("Corrupted", Get<SpriteRenderer>("Player").sprite.name);
@@ -200,7 +200,7 @@ public class LevelTests : PlayTest {
     }
 
     [Fact]
-    public void J27_J28_ThePitShowsTheDeadSceneEachTimeThePlayerStepsIn() {
+    public void ThePitShowsTheDeadSceneEachTimeThePlayerStepsIn() {
         Host.Play("Within_Scene");
         Do("wait 6.1");
         Place("Player", -6);
@@ -211,7 +211,7 @@ public class LevelTests : PlayTest {
     }
 
     [Fact]
-    public void J29_TheProgressBarClampsItsValueAndMapsItOntoTheMask() {
+    public void TheProgressBarClampsItsValueAndMapsItOntoTheMask() {
         var bar = new GameObject("Bar").AddComponent<ProgressBar>();
         var mask = bar.gameObject.AddComponent<Image>();
         foreach (var (field, value) in new (string, object)[] { ("properties", new ProgressBarProperties { minimum = 10, maximum = 210 }), ("mask", mask), ("fill", mask) }) {
@@ -229,7 +229,7 @@ public class LevelTests : PlayTest {
     }
 
     [Fact]
-    public void J30_MouseQueriesFindTheWorldPointAndThe2DColliderUnderThePointer() {
+    public void MouseQueriesFindTheWorldPointAndThe2DColliderUnderThePointer() {
         Host.Play("Within_Scene");
         Do("wait 0.1");
         Input.mousePosition = Camera.main.WorldToScreenPoint(new Vector3(0.2f, 0.5f));

@@ -6,7 +6,7 @@ using Xunit;
 
 public class PlayerTests : PlayTest {
     [Fact]
-    public void J5_WalkStopsOnKeyUpAndADashPassesThroughThenWaitsThreeSeconds() {
+    public void WalkStopsOnKeyUpAndADashPassesThroughThenWaitsThreeSeconds() {
         Host.Play("Within_Scene");
         Do("wait 6.1", "hold D 0.5", "wait 0.5");
         Assert.InRange(X("Player"), 3.9f, 4.3f);
@@ -27,7 +27,7 @@ public class PlayerTests : PlayTest {
     }
 
     [Fact]
-    public void J6_APromptShowsInReachOfAPlantWhichHealsAndAPortalLoadsItsScene() {
+    public void APromptShowsInReachOfAPlantWhichHealsAndAPortalLoadsItsScene() {
         Host.Play("Tutorial_Scene");
         Do("wait 6.1");
         Place("Player", -12);
@@ -52,7 +52,7 @@ public class PlayerTests : PlayTest {
     [InlineData(0, "Yuck.")]
     [InlineData(30, "Juicy. Refreshing.")]
     [InlineData(60, "MORE! MORE! MORE!.")]
-    public void J7_EatingASpiderEyeCostsFiveSanityHealsFiveAndSpeaksByTheSanityBand(int sanityLost, string thought) {
+    public void EatingASpiderEyeCostsFiveSanityHealsFiveAndSpeaksByTheSanityBand(int sanityLost, string thought) {
         Host.Play("Within_Scene");
         Do("wait 6.1");
         Get<PlayerController>("Player").DecreaseSanity(sanityLost);
@@ -69,7 +69,7 @@ public class PlayerTests : PlayTest {
     }
 
     [Fact]
-    public void J8_AClickSendsTheRightHandThenTheLeftAndAHitDamagesPushesAndRecalls() {
+    public void AClickSendsTheRightHandThenTheLeftAndAHitDamagesPushesAndRecalls() {
         Host.Play("Within_Scene");
         Do("wait 6.1");
         Assert.Equal(X("Right Hand Anchor"), X("Right Hand"));
@@ -89,7 +89,7 @@ public class PlayerTests : PlayTest {
     }
 
     [Fact]
-    public void J9_ATouchLowersHealthInRedAndAtZeroThePlayerIsFrozenCorruptedAndTheSceneReloads() {
+    public void ATouchLowersHealthInRedAndAtZeroThePlayerIsFrozenCorruptedAndTheSceneReloads() {
         Host.Play("Tutorial_Scene");
         Do("wait 6.1");
         Place("Player", 6);
@@ -136,7 +136,7 @@ public class PlayerTests : PlayTest {
     }
 
     [Fact]
-    public void J10_AThoughtTriggerShowsItsMessageOnceOnEntryFadingInAndOut() {
+    public void AThoughtTriggerShowsItsMessageOnceOnEntryFadingInAndOut() {
         Host.Play("Tutorial_Scene");
         Do("wait 6.1");
         Place("Player", -18);
@@ -152,7 +152,7 @@ public class PlayerTests : PlayTest {
     [Theory]
     [InlineData(false)]
     [InlineData(true)]
-    public void J11_TheDelayTriggerFreezesThePlayerOnceForItsDurationButADebugPlayerPasses(bool debug) {
+    public void TheDelayTriggerFreezesThePlayerOnceForItsDurationButADebugPlayerPasses(bool debug) {
         Host.Play("Tutorial_Scene");
         Do("wait 6.1");
         Get<PlayerController>("Player").isDebug = debug;
@@ -167,7 +167,7 @@ public class PlayerTests : PlayTest {
     }
 
     [Fact]
-    public void J12_TheCameraFollowsWithLagAndHoldsOutsideItsBandUntilReset() {
+    public void TheCameraFollowsWithLagAndHoldsOutsideItsBandUntilReset() {
         Host.Play("Within_Scene");
         Do("wait 6.1", "hold A 0.5");
         var eye = Host.Find("Main Camera").transform;

@@ -5,7 +5,7 @@ using Xunit;
 
 public class SceneStartTests : PlayTest {
     [Fact]
-    public void J1_J18_StartFadesIntoTheTutorialWhoseIntroFreezesThePlayerAndShowsTheProlog() {
+    public void StartFadesIntoTheTutorialWhoseIntroFreezesThePlayerAndShowsTheProlog() {
         Host.Play("Menu");
         Do("button Start", "wait 1");
         Assert.True(Host.Find("Fade").activeSelf);
@@ -30,7 +30,7 @@ public class SceneStartTests : PlayTest {
     }
 
     [Fact]
-    public void J21_WithinIntroFreezesThenHandsBackControlWithAttackHealthAndDash() {
+    public void WithinIntroFreezesThenHandsBackControlWithAttackHealthAndDash() {
         Host.Play("Within_Scene");
         Do("hold D 1.9");
         Assert.True(Host.Find("Scene UI").activeSelf);
@@ -49,7 +49,7 @@ public class SceneStartTests : PlayTest {
     }
 
     [Fact]
-    public void J22_LurkerIntroKeepsThePlayerFrozenFiveSecondsMoreWithAThought() {
+    public void LurkerIntroKeepsThePlayerFrozenFiveSecondsMoreWithAThought() {
         Host.Play("Lurker_Scene");
         Do("wait 2.1");
         Assert.Contains("animator Scene UI: start", log);

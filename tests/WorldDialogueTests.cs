@@ -5,9 +5,9 @@ using Xunit;
 
 public class WorldDialogueTests : PlayTest {
     [Fact]
-    public void J13_PassageFadesTheDialogueWithItsIdInAndOut() {
+    public void PassageFadesTheDialogueWithItsIdInAndOut() {
         WorldDialogueController dialogue = null;
-        Host.AddScene("J13", () => {
+        Host.AddScene("Dialogue", () => {
             var g = new GameObject("Dialogue");
             dialogue = g.AddComponent<WorldDialogueController>();
             dialogue.textMesh = g.AddComponent<TextMesh>();
@@ -17,7 +17,7 @@ public class WorldDialogueTests : PlayTest {
             dialogue.delay = 0.5f;
             dialogue.duration = 1;
         });
-        Host.Play("J13");
+        Host.Play("Dialogue");
 
         WorlDialogueEventSystem.CallOnPlayerPassage(4);
         Host.Run(2);
@@ -29,6 +29,6 @@ public class WorldDialogueTests : PlayTest {
         Assert.True(dialogue.textMesh.color.a >= 1);
         Host.Run(1.1f);
         Assert.False(dialogue.gameObject.activeSelf);
-        Assert.Equal(new[] { "scene J13 loaded", "text World Dialogue ID: 3: hello", "faded World Dialogue ID: 3", "hidden World Dialogue ID: 3" }, log);
+        Assert.Equal(new[] { "scene Dialogue loaded", "text World Dialogue ID: 3: hello", "faded World Dialogue ID: 3", "hidden World Dialogue ID: 3" }, log);
     }
 }
